@@ -13,6 +13,12 @@ namespace oskstart
             void Toggle(IntPtr hwnd);
         }
 
+        [ComImport]
+        [Guid("4ce576fa-83dc-4F88-951c-9d0782b4e376")]
+        private class UIHostNoLaunch
+        {
+        }
+
         private const string WindowClass = "IPTip_Main_Window";
 
         [DllImport("user32.dll")]
