@@ -12,9 +12,11 @@ check() { # expected output, desktop
 }
 core=Windows.UI.Core.CoreWindow frame=ApplicationFrameWindow keyboard="Microsoft Text Input Application"
 toggled="keyboard toggled over window 0"
-# closed: the keyboard at top level
+# closed: the keyboard at top level; another app in a frame
 check "$toggled" "0 $core $keyboard\n"
-# open: the keyboard in a later frame
+check "$toggled" "0 $frame\n1 $core Calculator\n"
+# open: the keyboard in a later frame; beside the Start menu at top level
 check "" "0 $frame\n1 $core Calculator\n0 $frame\n3 $core $keyboard\n"
+check "" "0 $core Start\n0 $frame\n2 $core $keyboard\n"
 echo "$passed passed, $failed failed"
 [ $failed = 0 ]

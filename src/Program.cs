@@ -35,14 +35,14 @@ namespace oskstart
         private const string WindowCaption1709 = "Microsoft Text Input Application";
         private static bool GetIsOpen1709()
         {
-            // A CoreWindow found at top level, outside any frame, counts as closed.
-            IntPtr windowHandle = FindWindowEx(IntPtr.Zero, IntPtr.Zero, WindowClass1709);
+            // The keyboard's CoreWindow found at top level, outside any frame, counts as closed.
+            IntPtr windowHandle = FindWindowEx(IntPtr.Zero, IntPtr.Zero, WindowClass1709, WindowCaption1709);
             if (windowHandle != IntPtr.Zero)
                 return false;
 
             IntPtr searchHandle = IntPtr.Zero;
             // Walk every top-level ApplicationFrameWindow in turn, passing the previous match as
-            // the start point. The keyboard counts as open once one of them has a CoreWindow
+            // the start point. The keyboard counts as open once one of them has the keyboard's CoreWindow
             // child. It counts as closed when the frames run out.
             do
             {
@@ -50,7 +50,7 @@ namespace oskstart
                 if (searchHandle == IntPtr.Zero)
                     return false;
 
-                windowHandle = FindWindowEx(searchHandle, IntPtr.Zero, WindowClass1709);
+                windowHandle = FindWindowEx(searchHandle, IntPtr.Zero, WindowClass1709, WindowCaption1709);
             }
             while (windowHandle == IntPtr.Zero);
 
